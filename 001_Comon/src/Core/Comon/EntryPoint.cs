@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Awesome.Iiko.ViewSession;
+using Plugin.Extension;
+using IEntity = Resto.Front.Api.Data.Common.IEntity;
+using InvalidComObjectException = System.Runtime.InteropServices.InvalidComObjectException;
+using FrontContext = Resto.Front.Api.PluginContext;
+using Version = System.Version;
+using Resto.Front.Api.Attributes;
+using SerilogLog = Serilog.Log;
+using Sentry;
+using Sentry.Serilog;
+using Resto.Front.Api;
+using Serilog;
+using Serilog.Context;
+using Serilog.Events;
+
+namespace Plugin
+{
+    /// <summary>
+    /// Скрипт для iiko.Frint.API
+    /// </summary>
+    [PluginLicenseModuleId(21016318)]
+    public sealed class EntryPoint: IFrontPlugin
+    {
+        private readonly Stack<IDisposable> subscriptions;
+        
+        public EntryPoint()
+        {
+            subscriptions = new Stack<IDisposable>();
+
+            try
+            {
+                InitializeComponents();
+                ViewSession.Initialize();
+                
+                Ixtano.Main.Run(subscriptions);
+                State.Main.Run(subscriptions);
+                
+                ShowStartInfo();
+            }
+            catch(Exception e)
+            {
+                FrontContext.Log.Error(e.Message, e);
+            }
+        }
+
+        private void ShowStartInfo()
+        {
+            try
+            {
+                SerilogLog.Warning($"Start project:{{ProjectName}}, version:{{ReleaseVersion}}, env:{{ReleaseType}}", "iiko-ixtano", "0.5.49.3", "dev");
+            }
+            catch(Exception e)
+            {
+                FrontContext.Log.Error(e.Message, e);
+            }
+        }
+        
+        private void InitializeComponents()
+        {
+            InitializeLogger();
+            Ixtano.PluginContext.Initialize();
+            State.PluginContext.Initialize();
+        }
+        
+        private static void InitializeLogger()
+        {
+            SerilogLog.Logger = new LoggerConfiguration()
+                .Enrich.WithProperty("ProjectName", "iiko-ixtano", false)
+                .Enrich.WithProperty("SourceName", "plugin", false)
+                .Enrich.WithProperty("ReleaseVersion", "0.5.49.3", false)
+                .Enrich.WithProperty("ReleaseType", "dev", false)
+                .WriteTo
+                .Sentry(c =>
+                {
+                    c.Dsn = "https://PUBLIC_KEY@sentry.example/49";
+                    // Send user PII (Personally Identifiable Information)
+                    // like the username of the user logged in to the device
+                    c.SendDefaultPii = true;
+                    c.StackTraceMode = StackTraceMode.Enhanced;
+                    c.MaxBreadcrumbs = 300;
+                    c.Environment = "dev";
+                    c.Release = "0.5.49.3";
+                    c.MinimumBreadcrumbLevel = LogEventLevel.Information; 
+                    c.MinimumEventLevel = LogEventLevel.Warning;
+                    c.DefaultTags.Add("ProjectName", "iiko-ixtano");
+                    c.DefaultTags.Add("SourceName", "plugin");
+                    c.DefaultTags.Add("ReleaseVersion", "0.5.49.3");
+                    c.DefaultTags.Add("ReleaseType", "dev");
+                    AddIikoTags(c);
+                })
+                .WriteTo
+                .IikoSink()
+                .CreateLogger();
+        }
+
+        private static void AddIikoTags(SentrySerilogOptions c)
+        {
+            var hostAgentId = FrontContext.Operations.GetHostAgentId();
+            c.DefaultTags.Add("HostAgentId", hostAgentId.ToString());
+            var terminal = FrontContext.Operations.GetHostTerminal();
+            c.DefaultTags.Add("TerminalId", terminal.Id.ToString());
+            c.DefaultTags.Add("TerminalName", terminal.Name);
+            var restorant = FrontContext.Operations.GetHostRestaurant();
+            c.DefaultTags.Add("RestaurantName", restorant.Name);
+            c.DefaultTags.Add(nameof(restorant.DepartmentCode), restorant.DepartmentCode);
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                Ixtano.Main.Stop();
+            }
+            catch(InvalidComObjectException) { }
+            catch(Exception e)
+            {
+                FrontContext.Log.Error(e.Message, e);
+            }
+
+            try
+            {
+                State.Main.Stop();
+            }
+            catch(InvalidComObjectException)
+            {
+            }
+            catch(Exception e)
+            {
+                FrontContext.Log.Error(e.Message, e);
+            }
+
+            while(subscriptions.Any())
+            {
+                try
+                {
+                    subscriptions.Pop().Dispose();
+                }
+                catch(InvalidComObjectException) { }
+                catch(Exception e)
+                {
+                    FrontContext.Log.Error(e.Message, e);
+                }
+            }
+
+            try
+            {
+                ViewSession.Shutdown();
+            }
+            catch(Exception e)
+            {
+                FrontContext.Log.Error(e.Message, e);
+            }
+            
+            SerilogLog.CloseAndFlush();
+            
+            FrontContext.Log.Info("Plugin stopped.");
+        }
+    }
+}
