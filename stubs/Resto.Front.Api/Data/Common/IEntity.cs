@@ -1,0 +1,10 @@
+// Stand-in for iiko Front's API (the host program).
+using System;
+
+namespace Resto.Front.Api.Data.Common
+{
+    public interface IEntity
+    {
+        Guid Id { get; }
+    }
+}
