@@ -19,7 +19,7 @@ using Serilog.Events;
 namespace Plugin
 {
     /// <summary>
-    /// Скрипт для iiko.Frint.API
+    /// Скрипт для iiko.Front.API
     /// </summary>
     [PluginLicenseModuleId(21016318)]
     public sealed class EntryPoint: IFrontPlugin
@@ -103,9 +103,9 @@ namespace Plugin
             var terminal = FrontContext.Operations.GetHostTerminal();
             c.DefaultTags.Add("TerminalId", terminal.Id.ToString());
             c.DefaultTags.Add("TerminalName", terminal.Name);
-            var restorant = FrontContext.Operations.GetHostRestaurant();
-            c.DefaultTags.Add("RestaurantName", restorant.Name);
-            c.DefaultTags.Add(nameof(restorant.DepartmentCode), restorant.DepartmentCode);
+            var restaurant = FrontContext.Operations.GetHostRestaurant();
+            c.DefaultTags.Add("RestaurantName", restaurant.Name);
+            c.DefaultTags.Add(nameof(restaurant.DepartmentCode), restaurant.DepartmentCode);
         }
 
         public void Dispose()
