@@ -50,7 +50,7 @@ namespace Plugin
         {
             try
             {
-                SerilogLog.Warning($"Start project:{{ProjectName}}, version:{{ReleaseVersion}}, env:{{ReleaseType}}", "iiko-ixtano", "0.5.49.3", "dev");
+                SerilogLog.Warning($"Start project:{{ProjectName}}, version:{{ReleaseVersion}}, env:{{ReleaseType}}", Consts.ProjectName, Consts.ReleaseVersion, Consts.ReleaseType);
             }
             catch(Exception e)
             {
@@ -68,10 +68,10 @@ namespace Plugin
         private static void InitializeLogger()
         {
             SerilogLog.Logger = new LoggerConfiguration()
-                .Enrich.WithProperty("ProjectName", "iiko-ixtano", false)
-                .Enrich.WithProperty("SourceName", "plugin", false)
-                .Enrich.WithProperty("ReleaseVersion", "0.5.49.3", false)
-                .Enrich.WithProperty("ReleaseType", "dev", false)
+                .Enrich.WithProperty("ProjectName", Consts.ProjectName, false)
+                .Enrich.WithProperty("SourceName", Consts.SourceName, false)
+                .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion, false)
+                .Enrich.WithProperty("ReleaseType", Consts.ReleaseType, false)
                 .WriteTo
                 .Sentry(c =>
                 {
@@ -81,14 +81,14 @@ namespace Plugin
                     c.SendDefaultPii = true;
                     c.StackTraceMode = StackTraceMode.Enhanced;
                     c.MaxBreadcrumbs = 300;
-                    c.Environment = "dev";
-                    c.Release = "0.5.49.3";
+                    c.Environment = Consts.ReleaseType;
+                    c.Release = Consts.ReleaseVersion;
                     c.MinimumBreadcrumbLevel = LogEventLevel.Information; 
                     c.MinimumEventLevel = LogEventLevel.Warning;
-                    c.DefaultTags.Add("ProjectName", "iiko-ixtano");
-                    c.DefaultTags.Add("SourceName", "plugin");
-                    c.DefaultTags.Add("ReleaseVersion", "0.5.49.3");
-                    c.DefaultTags.Add("ReleaseType", "dev");
+                    c.DefaultTags.Add("ProjectName", Consts.ProjectName);
+                    c.DefaultTags.Add("SourceName", Consts.SourceName);
+                    c.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
+                    c.DefaultTags.Add("ReleaseType", Consts.ReleaseType);
                     AddIikoTags(c);
                 })
                 .WriteTo
