@@ -50,7 +50,7 @@ namespace Plugin
         {
             try
             {
-                SerilogLog.Warning($"Start project:{{ProjectName}}, version:{{ReleaseVersion}}, env:{{ReleaseType}}", Consts.ProjectName, Consts.ReleaseVersion, Consts.ReleaseType);
+                SerilogLog.Warning("Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}", Consts.ProjectName, Consts.ReleaseVersion, Consts.ReleaseType);
             }
             catch(Exception e)
             {
