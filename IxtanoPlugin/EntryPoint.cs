@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Awesome.Iiko.ViewSession;
 using Plugin.Extension;
-using IEntity = Resto.Front.Api.Data.Common.IEntity;
 using InvalidComObjectException = System.Runtime.InteropServices.InvalidComObjectException;
 using FrontContext = Resto.Front.Api.PluginContext;
-using Version = System.Version;
 using Resto.Front.Api.Attributes;
 using SerilogLog = Serilog.Log;
 using Sentry;
 using Sentry.Serilog;
 using Resto.Front.Api;
 using Serilog;
-using Serilog.Context;
 using Serilog.Events;
 
 namespace Plugin
